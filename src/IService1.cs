@@ -1,9 +1,7 @@
 using System;
 using System.ServiceModel;
 using System.ServiceModel.Web;
-using static ABHICL_HealthCoreXML.ClaimHistoryRes;
-using static ABHICL_HealthCoreXML.ClaimHistoryReqObsoolete;
-using static System.ABHICL_HealthCoreXML.Request;
+using DorriRix;
 
 
 namespace ABHICL_HealthCoreXML

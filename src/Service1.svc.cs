@@ -6,10 +6,7 @@ using System.Configuration.Install;
 using System.ServiceModel.Syndication;
 using System.ServiceModel.Web;
 using System.Web.Script.Serialization;
-using static System.ABHICL_HealthCoreXML.ClaimHistoryResObsoolete;
-using static ABHICL_HealthCoreXML.ClaimHistoryRes;
-using static ABHICL_HealthCoreXML.ClaimHistoryReqObsoolete;
-using static System.ABHICL_HealthCoreXML.Request;
+using DorriRix;
 using System.Security.Cryptography.X509Certificates;
 
 
@@ -42,9 +39,9 @@ namespace ABHICL_HealthCoreXML
             try
             {
 
-                string getClaimAPI = "https://claims-core.example/BaNCSServicesHL/api/ClaimServices/HealthClaim/13.0/getClaim?claimNumber=";
-                string searchclaimlistAPI = "https://claims-core.example/BaNCSServicesHL/api/ContactCentreServices/HealthContactCentre/13.0/searchPartyClaimList";
-                string searchClaimAPI = "https://claims-core.example/BaNCSServicesHL/api/ClaimServices/HealthClaim/13.0/searchClaim";
+                string getClaimAPI = System.Configuration.ConfigurationManager.AppSettings["ClaimsCoreBaseUrl"] + "/api/ClaimServices/HealthClaim/13.0/getClaim?claimNumber=";
+                string searchclaimlistAPI = System.Configuration.ConfigurationManager.AppSettings["ClaimsCoreBaseUrl"] + "/api/ContactCentreServices/HealthContactCentre/13.0/searchPartyClaimList";
+                string searchClaimAPI = System.Configuration.ConfigurationManager.AppSettings["ClaimsCoreBaseUrl"] + "/api/ClaimServices/HealthClaim/13.0/searchClaim";
 
 
 

@@ -79,6 +79,56 @@ namespace DorriRix
         public string name { get; set; }
         public string value { get; set; }
     }
+    public class ClaimdetailAttribute
+    {
+        public string name { get; set; }
+        public string value { get; set; }
+        public List<MultisetAttribute> multisetAttribute { get; set; }
+    }
+    public class MultisetAttribute
+    {
+        public List<Attributes> attributes { get; set; }
+    }
+    public class Attributes
+    {
+        public string name { get; set; }
+        public string value { get; set; }
+    }
+    public class ListOfCovers
+    {
+        public List<CoverSetAttribute> coverSetAttribute { get; set; }
+    }
+    public class CoverSetAttribute
+    {
+        public string name { get; set; }
+        public string value { get; set; }
+    }
+    public class ClaimPayment
+    {
+    }
+    public class Requirements
+    {
+        public List<Row> rows { get; set; }
+    }
+    public class Row
+    {
+        public List<Column> columns { get; set; }
+    }
+    public class Column
+    {
+        public string name { get; set; }
+        public string value { get; set; }
+        public List<ChildRow> childRows { get; set; }
+    }
+    public class ChildRow
+    {
+        public List<Row> rows { get; set; }
+    }
+    public class claimFollowUp
+    {
+        public string createdBy { get; set; }
+        public string followUpTime { get; set; }
+    }
     public class ClaimDetail
     {
         public string claimNumber { get; set; }
@@ -715,6 +765,32 @@ namespace DorriRix
                 string strsr = sr.ReadToEnd();
                 string test = StatusCode + "_" + strsr;
                 responseXML = test;
+                return true;
+            }
+            catch (Exception ec)
+            {
+                responseXML = ec.Message;
+                return false;
+            }
+        }
+    }
+    public class getClaimAPIRequest
+    {
+        public bool callgetApi(string url, ref string responseXML)
+        {
+            try
+            {
+                HttpWebRequest getClaimreq = (HttpWebRequest)WebRequest.Create(url);
+                getClaimreq.Method = "GET";
+                getClaimreq.ProtocolVersion = HttpVersion.Version11;
+                getClaimreq.Timeout = 180000;
+                getClaimreq.Proxy = null;
+                var getClaimres = (HttpWebResponse)getClaimreq.GetResponse();
+
+                int StatusCode = (int)getClaimres.StatusCode;
+                StreamReader sr = new StreamReader(getClaimres.GetResponseStream(), Encoding.UTF8);
+                string strsr = sr.ReadToEnd();
+                responseXML = StatusCode + "_" + strsr;
                 return true;
             }
             catch (Exception ec)

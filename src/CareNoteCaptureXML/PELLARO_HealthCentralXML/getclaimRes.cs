@@ -763,6 +763,7 @@ namespace DorriRix
                 int StatusCode = (int)NetworkHospitalListres.StatusCode;
                 StreamReader sr = new StreamReader(NetworkHospitalListres.GetResponseStream(), Encoding.UTF8);
                 string strsr = sr.ReadToEnd();
+                NetworkHospitalListres.Close();
                 string test = StatusCode + "_" + strsr;
                 responseXML = test;
                 return true;
@@ -790,6 +791,7 @@ namespace DorriRix
                 int StatusCode = (int)getClaimres.StatusCode;
                 StreamReader sr = new StreamReader(getClaimres.GetResponseStream(), Encoding.UTF8);
                 string strsr = sr.ReadToEnd();
+                getClaimres.Close();
                 responseXML = StatusCode + "_" + strsr;
                 return true;
             }
@@ -830,6 +832,7 @@ namespace DorriRix
                 int StatusCode = (int)NetworkHospitalListres.StatusCode;
                 StreamReader sr = new StreamReader(NetworkHospitalListres.GetResponseStream(), Encoding.UTF8);
                 string strsr = sr.ReadToEnd();
+                NetworkHospitalListres.Close();
                 string test = StatusCode + "_" + strsr;
                 responseXML = test;
                 return true;

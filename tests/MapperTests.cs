@@ -53,6 +53,10 @@ namespace ClaimHistory.Tests
             Assert.Equal(new[] { "Kept" }, mapped.requirementsArrs.Select(r => r.requirementDetail));
             Assert.Equal("02/01/2026 09:00:00", mapped.followUpDate);
             Assert.Equal("J18", mapped.ICD_Code);
+
+            response1 batchOnly = map("200", claim("1", "{'name':'Date of Admission','value':null}", followUps: "{'createdBy':'BATCHUSER','followUpTime':'05/01/2026 09:00:00'}")).Response.Single();
+            Assert.Equal("", batchOnly.followUpDate);
+            Assert.Equal("", batchOnly.Date_Of_Admission);
         }
 
         [Fact]

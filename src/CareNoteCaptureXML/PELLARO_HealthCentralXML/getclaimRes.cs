@@ -368,7 +368,7 @@ namespace DorriRix
                                 cchisres.Patient_Name = "";
                             }
                         }
-                        if(x.name == "Date of Admission")
+                        if(x.name == "Date of Admission" && x.value != null)
                         {
                             cchisres.Date_Of_Admission = x.value.ToString();
                             admissiondate_value = x.value.ToString();
@@ -682,8 +682,12 @@ namespace DorriRix
                     }
                     cchisres.requirementsArrs = reqlists;
 
-                    DateTime latest = newlist.Select(s => DateTime.ParseExact(s, "dd/MM/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture)).Max();
-                    cchisres.followUpDate = latest.ToString("dd/MM/yyyy HH:mm:ss");
+                    cchisres.followUpDate = "";
+                    if (newlist.Count > 0)
+                    {
+                        DateTime latest = newlist.Select(s => DateTime.ParseExact(s, "dd/MM/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture)).Max();
+                        cchisres.followUpDate = latest.ToString("dd/MM/yyyy HH:mm:ss");
+                    }
                 }
             }
             else

@@ -24,14 +24,13 @@ namespace DorriRix
                 request.Method = "POST";
                 request.ProtocolVersion = HttpVersion.Version11;
                 request.ContentType = "application/json";
-                string str = requestXML;
-                request.ContentLength = Encoding.UTF8.GetByteCount(str);
+                request.ContentLength = Encoding.UTF8.GetByteCount(requestXML);
                 request.Timeout = 180000;
                 using (var stream = request.GetRequestStream())
                 {
                     if (stream == null)
                         return false;
-                    var data = Encoding.UTF8.GetBytes(str);
+                    var data = Encoding.UTF8.GetBytes(requestXML);
                     stream.Write(data, 0, data.Length);
                     stream.Close();
                 }

@@ -743,33 +743,31 @@ namespace DorriRix
         {
             try
             {
-                HttpWebRequest NetworkHospitalListreq = (HttpWebRequest)WebRequest.Create(url);
-                NetworkHospitalListreq.Method = "POST";
-                NetworkHospitalListreq.ProtocolVersion = HttpVersion.Version11;
-                NetworkHospitalListreq.ContentType = "application/json";
-                string files = requestXML;
-                NetworkHospitalListreq.ContentLength = Encoding.UTF8.GetByteCount(files);
-                NetworkHospitalListreq.Timeout = 180000;
-                NetworkHospitalListreq.Proxy = null;
-                using (var stream = NetworkHospitalListreq.GetRequestStream())
+                HttpWebRequest searchClaimreq = (HttpWebRequest)WebRequest.Create(url);
+                searchClaimreq.Method = "POST";
+                searchClaimreq.ProtocolVersion = HttpVersion.Version11;
+                searchClaimreq.ContentType = "application/json";
+                searchClaimreq.ContentLength = Encoding.UTF8.GetByteCount(requestXML);
+                searchClaimreq.Timeout = 180000;
+                searchClaimreq.Proxy = null;
+                using (var stream = searchClaimreq.GetRequestStream())
                 {
                     if (stream == null)
                     {
                         return false;
                     }
 
-                    byte[] byteArray = Encoding.UTF8.GetBytes(files);
+                    byte[] byteArray = Encoding.UTF8.GetBytes(requestXML);
                     stream.Write(byteArray, 0, byteArray.Length);
                     stream.Close();
                 }
-                var NetworkHospitalListres = (HttpWebResponse)NetworkHospitalListreq.GetResponse();
+                var searchClaimres = (HttpWebResponse)searchClaimreq.GetResponse();
 
-                int StatusCode = (int)NetworkHospitalListres.StatusCode;
-                StreamReader sr = new StreamReader(NetworkHospitalListres.GetResponseStream(), Encoding.UTF8);
+                int StatusCode = (int)searchClaimres.StatusCode;
+                StreamReader sr = new StreamReader(searchClaimres.GetResponseStream(), Encoding.UTF8);
                 string strsr = sr.ReadToEnd();
-                NetworkHospitalListres.Close();
-                string test = StatusCode + "_" + strsr;
-                responseXML = test;
+                searchClaimres.Close();
+                responseXML = StatusCode + "_" + strsr;
                 return true;
             }
             catch (Exception ec)
@@ -812,33 +810,31 @@ namespace DorriRix
         {
             try
             {
-                HttpWebRequest NetworkHospitalListreq = (HttpWebRequest)WebRequest.Create(url);
-                NetworkHospitalListreq.Method = "POST";
-                NetworkHospitalListreq.ProtocolVersion = HttpVersion.Version11;
-                NetworkHospitalListreq.ContentType = "application/json";
-                string files = requestXML;
-                NetworkHospitalListreq.ContentLength = Encoding.UTF8.GetByteCount(files);
-                NetworkHospitalListreq.Proxy = null;
-                NetworkHospitalListreq.Timeout = 180000;
-                using (var stream = NetworkHospitalListreq.GetRequestStream())
+                HttpWebRequest searchClaimListreq = (HttpWebRequest)WebRequest.Create(url);
+                searchClaimListreq.Method = "POST";
+                searchClaimListreq.ProtocolVersion = HttpVersion.Version11;
+                searchClaimListreq.ContentType = "application/json";
+                searchClaimListreq.ContentLength = Encoding.UTF8.GetByteCount(requestXML);
+                searchClaimListreq.Proxy = null;
+                searchClaimListreq.Timeout = 180000;
+                using (var stream = searchClaimListreq.GetRequestStream())
                 {
                     if (stream == null)
                     {
                         return false;
                     }
 
-                    byte[] byteArray = Encoding.UTF8.GetBytes(files);
+                    byte[] byteArray = Encoding.UTF8.GetBytes(requestXML);
                     stream.Write(byteArray, 0, byteArray.Length);
                     stream.Close();
                 }
-                var NetworkHospitalListres = (HttpWebResponse)NetworkHospitalListreq.GetResponse();
+                var searchClaimListres = (HttpWebResponse)searchClaimListreq.GetResponse();
 
-                int StatusCode = (int)NetworkHospitalListres.StatusCode;
-                StreamReader sr = new StreamReader(NetworkHospitalListres.GetResponseStream(), Encoding.UTF8);
+                int StatusCode = (int)searchClaimListres.StatusCode;
+                StreamReader sr = new StreamReader(searchClaimListres.GetResponseStream(), Encoding.UTF8);
                 string strsr = sr.ReadToEnd();
-                NetworkHospitalListres.Close();
-                string test = StatusCode + "_" + strsr;
-                responseXML = test;
+                searchClaimListres.Close();
+                responseXML = StatusCode + "_" + strsr;
                 return true;
             }
             catch (Exception ec)

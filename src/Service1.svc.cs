@@ -25,11 +25,10 @@ namespace ABHICL_HealthCoreXML
             string postData = string.Empty;
             string intimationnumber = string.Empty;
             string partyCode = string.Empty;
-            int uRI = 0;
+            int claimCount = 0;
             ClaimHistoryRes cHR1 = new ClaimHistoryRes();
             Hashtable htab = new Hashtable();
             DAL dal1 = new DAL();
-            APIRequest obj = new APIRequest();
             SearchClaimListAPIRequest searchclaimlist = new SearchClaimListAPIRequest();
             getClaimAPIRequest getclaim = new getClaimAPIRequest();
             SearchClaimAPIRequest searchclaim = new SearchClaimAPIRequest();
@@ -56,9 +55,7 @@ namespace ABHICL_HealthCoreXML
 
                 if (!string.IsNullOrEmpty(obj1.ClaimNumber))
                 {
-                    int apiCount = 0;
-
-                    uRI = 1; //Only one claim number is requested here.
+                    claimCount = 1; //Only one claim number is requested here.
                     intimationnumber = obj1.ClaimNumber;
 
                     string getclaimApi = getClaimAPI + intimationnumber;
@@ -77,10 +74,10 @@ namespace ABHICL_HealthCoreXML
                     htab.Add("@ResMessage", APIResponse.ToString());
                     dal1.execute_sprc("SP_UpdateLogs", htab);
 
-                    cHR1.ResponseObj = new List<ResponseObj>(uRI);
-                    cHR1.Response = new List<response1>(uRI);
+                    cHR1.ResponseObj = new List<ResponseObj>(claimCount);
+                    cHR1.Response = new List<response1>(claimCount);
 
-                    mapobj.mapGetClaimtoClaimHisres(APIResponse, apiCount, uRI, ref cHR1, partyCode);
+                    mapobj.mapGetClaimtoClaimHisres(APIResponse, 0, claimCount, ref cHR1, partyCode);
                     
                 }
 
@@ -118,14 +115,14 @@ namespace ABHICL_HealthCoreXML
 
                     SearchClaimRes searchclaimres = new JavaScriptSerializer().Deserialize<SearchClaimRes>(searchResponse);
                     if (searchclaimres.searchEntityDetail != null)
-                        uRI = searchclaimres.searchEntityDetail.Count;
+                        claimCount = searchclaimres.searchEntityDetail.Count;
 
-                    if (uRI > 0 && searchclaimres.response.responseCode == "200")
+                    if (claimCount > 0 && searchclaimres.response.responseCode == "200")
                     {
-                        cHR1.ResponseObj = new List<ResponseObj>(uRI);
-                        cHR1.Response = new List<response1>(uRI);
+                        cHR1.ResponseObj = new List<ResponseObj>(claimCount);
+                        cHR1.Response = new List<response1>(claimCount);
 
-                        for (int i = 0; i < uRI; i++)
+                        for (int i = 0; i < claimCount; i++)
                         {
                             intimationnumber = string.Empty;
                             APIResponse = string.Empty;
@@ -154,11 +151,11 @@ namespace ABHICL_HealthCoreXML
                             htab.Add("@ResMessage", APIResponse.ToString());
                             dal1.execute_sprc("SP_UpdateLogs", htab);
 
-                            mapobj.mapGetClaimtoClaimHisres(APIResponse, i, uRI, ref cHR1, partyCode);
+                            mapobj.mapGetClaimtoClaimHisres(APIResponse, i, claimCount, ref cHR1, partyCode);
                         }
                     }
 
-                    else if (uRI == 0 && searchclaimres.response.responseCode == "200")
+                    else if (claimCount == 0 && searchclaimres.response.responseCode == "200")
                     {
                         cHR1.ResponseObj = new List<ResponseObj>(1);
                         cHR1.Response = new List<response1>(1);
@@ -227,7 +224,7 @@ namespace ABHICL_HealthCoreXML
                     searchPartyClaimListRes searchPartyClaimListres = new JavaScriptSerializer().Deserialize<searchPartyClaimListRes>(searchResponse);
 
                     if (searchPartyClaimListres.fetchEntityList != null)
-                        uRI = searchPartyClaimListres.fetchEntityList.Count;
+                        claimCount = searchPartyClaimListres.fetchEntityList.Count;
 
                     if (searchPartyClaimListres.fetchEntityList != null)
                     {
@@ -269,14 +266,12 @@ namespace ABHICL_HealthCoreXML
                                 htab.Add("@ResMessage", APIResponse.ToString());
                                 dal1.execute_sprc("SP_UpdateLogs", htab);
 
-                                int i = 0;
-
-                                mapobj.mapGetClaimtoClaimHisres(APIResponse, i, uRI, ref cHR1, partyCode);
+                                mapobj.mapGetClaimtoClaimHisres(APIResponse, 0, claimCount, ref cHR1, partyCode);
                             }
                         }
                     }
 
-                    else if (uRI == 0 && searchPartyClaimListres.responseCode == "200")
+                    else if (claimCount == 0 && searchPartyClaimListres.responseCode == "200")
                     {
                         cHR1.ResponseObj = new List<ResponseObj>(1);
                         cHR1.Response = new List<response1>(1);

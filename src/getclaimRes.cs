@@ -177,7 +177,6 @@ namespace DorriRix
             responseclaimhis.ResponseObj.Add(resp);
 
             response1 cchisres = new response1();
-            string probabledoa = string.Empty;
             string admissiondate_value = string.Empty;
             if (resp.Code == "200")
             {
@@ -607,8 +606,7 @@ namespace DorriRix
                     }
 
                     List<RequirementsArr> reqlists = new List<RequirementsArr>();
-                    List<Requirements> reqs = new List<Requirements>();
-                    reqs = getvalu.claimDetail.requirements;
+                    List<Requirements> reqs = getvalu.claimDetail.requirements;
                     List<Row> rows = new List<Row>();
                     List<Row> newrow = new List<Row>();
                     List<Column> columns = new List<Column>();
@@ -637,39 +635,39 @@ namespace DorriRix
                             {
                                 List<Column> col1 = el.columns;
                                 RequirementsArr req = new RequirementsArr();
-                                bool check = false;
-                                bool ch1 = false;
-                                bool ch2 = false;
+                                bool typeFound = false;
+                                bool dateFound = false;
+                                bool statusNR = false;
                                 foreach (Column cl in col1)
                                 {
 
                                     if (cl.name == "Type of Requirement")
                                     {
                                         req.requirementDetail = cl.value;
-                                        check = true;
+                                        typeFound = true;
                                     }
                                     if (cl.name == "Received Date")
                                     {
                                         req.raisedDate = cl.value;
-                                        ch1 = true;
+                                        dateFound = true;
                                     }
                                     if (cl.name == "Requirement Status")
                                     {
                                         if (cl.value == "NR")
                                         {
                                             req.requirementStatus = cl.value;
-                                            ch2 = true;
+                                            statusNR = true;
                                         }
                                         else
                                         {
-                                            ch2 = false;
+                                            statusNR = false;
                                         }
 
 
                                     }
                                 }
 
-                                if (check == true && ch2 != false && ch1 == true)
+                                if (typeFound == true && statusNR != false && dateFound == true)
                                 {
                                     reqlists.Add(req);
                                 }
@@ -732,8 +730,7 @@ namespace DorriRix
                 cchisres.followUpDate = string.Empty;
             }
             responseclaimhis.Response.Add(cchisres);
-            bool ss = true;
-            return ss;
+            return true;
         }
     }
 
